@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Calretro.Game.CollectableItems;
 using Calretro.Game.Singleton;
 using Calretro.Game.Units.Player;
 using Calretro.Game.State;

@@ -5,7 +5,6 @@ using Calretro.Game.Unit;
 using Calretro.Game.State;
 using Calretro.Game.Units.Player;
 using Calretro.Game.Guns;
-using Calretro.Game.Guns.PrefabsResources;
 
 namespace Calretro.Game.Units.Boxs
 {

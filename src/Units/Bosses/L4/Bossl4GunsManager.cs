@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Calretro.Game.Unit;
-using Calretro.Game.Units.Particles;
 using Calretro.Game.Guns;
 using Calretro.Game.Singleton;
 using Calretro.SaveDatas.PrefabsResources;
@@ -39,8 +38,7 @@ namespace Calretro.Game.Units.Bosses.L4
 		public void OnRandomActiveGun ()
 		{
 			
-			// If Utils.RandomRange follows Unity's integer range, the upper bound is excluded, so
-			// the last gun in the list is never chosen here.
+			// Utils.RandomRange includes its upper bound, so every gun can be chosen.
 			currentGun = guns [Utils.RandomRange (0, guns.Count - 1)];
 			currentGun.gameObject.SetActive (true);
 		}

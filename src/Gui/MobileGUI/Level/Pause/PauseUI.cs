@@ -3,8 +3,6 @@ using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using Calretro.Game.Inputs;
 using Calretro.Game.State;
-using Calretro.Game.Sounds;
-using Calretro.Game.SaveDatas.Statistics;
 using Calretro.Game.Fx;
 using Calretro.Game.Gui.SingleScene.Pause;
 using Calretro.Game.Music;
