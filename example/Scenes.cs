@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Calretro.Game;
+using Calretro.Game.Units.Player;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -43,6 +45,18 @@ public static partial class Scenes
 		g.transform.localPosition = new Vector3 (x, y);
 		g.SetActive (active);
 		return g;
+	}
+
+	/// <summary>A player on the player layer, tagged Player, with a collider.</summary>
+	public static Guy Player (string name, float x, float y, int number = 1)
+	{
+		var g = Obj (name, null, x, y);
+		g.tag = "Player";
+		g.layer = LayersManager.LAYER_PLAYER;
+		g.AddComponent<BoxCollider2D> ();
+		var guy = g.AddComponent<Guy> ();
+		guy.playerNumber = number;
+		return guy;
 	}
 
 	public static GameObject Find (string path)

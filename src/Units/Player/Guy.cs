@@ -1,0 +1,35 @@
+using UnityEngine;
+using Calretro.Game.Inputs;
+
+namespace Calretro.Game.Units.Player
+{
+	/// <summary>
+	/// The player, driven by his device; a kill marks him dead.
+	/// </summary>
+	public class Guy : MonoBehaviour
+	{
+		public int playerNumber = 1;
+
+		public MultiPlayerControl control;
+
+		public bool isDie { get; private set; }
+
+		public bool IsControlUp { get { return control.up; } }
+
+		public bool IsControlDown { get { return control.down; } }
+
+		public bool IsControlJump { get { return control.IsJump; } }
+
+		public Vector3 ControlHorizontal { get { return control.horizontal; } }
+
+		public void Awake ()
+		{
+			control = InputControl.instance.keyboardAll;
+		}
+
+		public void Kill ()
+		{
+			isDie = true;
+		}
+	}
+}
