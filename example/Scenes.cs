@@ -15,6 +15,8 @@ public static partial class Scenes
 {
 	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action> {
 		{ "cloner", Cloner },
+		{ "tree", Tree },
+		{ "boss", Boss },
 	};
 
 	/// <summary>Lines of the scene's own state that show prints after the objects.</summary>

@@ -50,4 +50,44 @@ namespace Calretro.Game.Behavior.Window {
             return COLOR;
         }
     }
+
+    public class WinRootSelector : WinComposit {
+
+        public WinRootSelector(BComponent unit) : base (unit, "ico_root") { }
+
+        public static readonly Color COLOR = new Color (0.9f, 0.3f, 0.3f, 0.8f);
+        protected override Color GetWindowColor () {
+            return COLOR;
+        }
+    }
+
+    public class WinSelector : WinComposit {
+
+        public WinSelector(BComponent unit) : base (unit, "ico_selector") { }
+
+        public static readonly Color COLOR = new Color (0.3f, 0.8f, 0.3f, 0.8f);
+        protected override Color GetWindowColor () {
+            return COLOR;
+        }
+    }
+
+    public class WinSequence : WinComposit {
+
+        public WinSequence(BComponent unit) : base (unit, "ico_sequence") { }
+
+        public static readonly Color COLOR = new Color (0.9f, 0.8f, 0.2f, 0.8f);
+        protected override Color GetWindowColor () {
+            return COLOR;
+        }
+    }
+
+    public class WinUntilFalse : WinComposit {
+
+        public WinUntilFalse(BComponent unit) : base (unit, "ico_untilfalse") { }
+
+        public static readonly Color COLOR = new Color (0.7f, 0.4f, 0.9f, 0.8f);
+        protected override Color GetWindowColor () {
+            return COLOR;
+        }
+    }
 }

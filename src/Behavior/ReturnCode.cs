@@ -1,0 +1,9 @@
+namespace Calretro.Game.Behavior
+{
+	public enum ReturnCode
+	{
+		Success,
+		Failure,
+		Running
+	}
+}
