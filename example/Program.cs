@@ -58,7 +58,7 @@ public static class Program
 			var after = Snapshot ();
 			foreach (var p in after.Where (p => !before.ContainsKey (p.Key) || before [p.Key] != p.Value))
 				Console.WriteLine ("  {0}: {1}{2}", p.Key, before.ContainsKey (p.Key) ? before [p.Key] + " -> " : "", p.Value);
-			foreach (var key in before.Keys.Where (k => !after.ContainsKey (k)))
+			foreach (var key in before.Keys.Where (k => !after.ContainsKey (k) && !k.Contains ("/")))
 				Console.WriteLine ("  {0}: gone", key);
 			before = after;
 		}

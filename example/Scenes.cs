@@ -17,6 +17,9 @@ public static partial class Scenes
 		{ "cloner", Cloner },
 		{ "tree", Tree },
 		{ "boss", Boss },
+		{ "menu", Menus },
+		{ "lobby", Menus },
+		{ "level", Level },
 	};
 
 	/// <summary>Lines of the scene's own state that show prints after the objects.</summary>

@@ -1,16 +1,20 @@
 using UnityEngine;
+using Calretro.Game.ContainerMulti;
 using Calretro.Game.Inputs;
 
 namespace Calretro.Game.Units.Player
 {
 	/// <summary>
-	/// The player, driven by his device; a kill marks him dead.
+	/// The player, driven by his device: in co-op the one of the container with his number, else
+	/// the keyboard. A kill marks him dead.
 	/// </summary>
 	public class Guy : MonoBehaviour
 	{
 		public int playerNumber = 1;
 
 		public MultiPlayerControl control;
+
+		public Container mgMultiContainer;
 
 		public bool isDie { get; private set; }
 
@@ -24,7 +28,9 @@ namespace Calretro.Game.Units.Player
 
 		public void Awake ()
 		{
-			control = InputControl.instance.keyboardAll;
+			if (ContainerMulitPlayer.instance != null)
+				mgMultiContainer = ContainerMulitPlayer.instance.containers.Find (c => c.playerNumber == playerNumber);
+			control = mgMultiContainer != null ? mgMultiContainer.control : InputControl.instance.keyboardAll;
 		}
 
 		public void Kill ()
