@@ -20,6 +20,8 @@ public static partial class Scenes
 		{ "menu", Menus },
 		{ "lobby", Menus },
 		{ "level", Level },
+		{ "completed", Completed },
+		{ "pause", Pause },
 	};
 
 	/// <summary>Lines of the scene's own state that show prints after the objects.</summary>

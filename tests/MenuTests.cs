@@ -22,7 +22,7 @@ public class MenuTests
 	}
 
 	/// <summary>Presses an input for a frame, releases it, and runs on.</summary>
-	public static void Tap (string input, int frames = 30)
+	internal static void Tap (string input, int frames = 30)
 	{
 		Engine.SetInput (input, 1);
 		Engine.Run (1);
