@@ -22,6 +22,7 @@ public static partial class Scenes
 		{ "level", Level },
 		{ "completed", Completed },
 		{ "pause", Pause },
+		{ "shop", Shop },
 	};
 
 	/// <summary>Lines of the scene's own state that show prints after the objects.</summary>

@@ -1,0 +1,89 @@
+using Calretro.Game.Gui.Shop;
+using Calretro.Game.SaveDatas.Shop;
+using Calretro.Game.Units.Player;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+	static UIShopManager Start ()
+	{
+		Scenes.Start ("shop");
+		Engine.Run (3);
+		return Scenes.Find ("shop_ui").GetComponent<UIShopManager> ();
+	}
+
+	static bool On (string path)
+	{
+		return Scenes.Find (path).activeSelf;
+	}
+
+	[Fact]
+	public void APlayerInTheZoneOpensTheShopMovesBuysWhatHeCanAffordAndLeaves ()
+	{
+		var shop = Start ();
+		MenuTests.Tap ("KVertical", 3);
+		Assert.True (shop.IsOpen);
+		Assert.True (On ("pistol"));
+		Assert.False (On ("arrow_up"));
+		Assert.False (On ("arrow_left"));
+		MenuTests.Tap ("KHorizontal", 3);
+		Assert.True (On ("rifle"));
+		Assert.True (On ("arrow_left"));
+		MenuTests.Tap ("KJump", 3);
+		Assert.Equal (20, ShopManager.instance.allCollectedCoints);
+		Assert.Equal ("20", shop.coins.text);
+		Assert.True (On ("rifle/got_it"));
+		Assert.False (On ("rifle/buy"));
+		MenuTests.Tap ("KHorizontal", 3);
+		Assert.True (On ("laser/image_OFF"));
+		Assert.True (On ("laser/price"));
+		Assert.False (On ("arrow_right"));
+		MenuTests.Tap ("KJump", 3);
+		Assert.Equal (20, ShopManager.instance.allCollectedCoints);
+		Assert.False (On ("laser/got_it"));
+		Engine.SetInput ("KVertical", -1);
+		Engine.Run (3);
+		Engine.SetInput ("KVertical", 0);
+		Engine.Run (3);
+		Assert.True (On ("c_2_armors"));
+		Assert.True (On ("vest"));
+		Assert.False (On ("arrow_down"));
+		MenuTests.Tap ("KHorizontal", 3);
+		Assert.True (On ("helmet"));
+		shop.OnButtonExit ();
+		Assert.False (shop.IsOpen);
+		Engine.Run (60);
+		Assert.True (On ("helmet"));
+		Engine.Run (70);
+		Assert.True (On ("vest"));
+		Assert.False (On ("helmet"));
+		MenuTests.Tap ("KVertical", 3);
+		Assert.True (shop.IsOpen);
+	}
+
+	[Fact]
+	public void APriceEqualToTheCoinsIsAffordable ()
+	{
+		var shop = Start ();
+		ShopManager.instance.allCollectedCoints = 30;
+		MenuTests.Tap ("KVertical", 3);
+		MenuTests.Tap ("KJump", 3);
+		Assert.Equal (0, ShopManager.instance.allCollectedCoints);
+		Assert.True (On ("pistol/got_it"));
+	}
+
+	[Fact]
+	public void ADeadPlayerOrOneOutsideTheZoneDoesNotOpenTheShop ()
+	{
+		var shop = Start ();
+		var guy = Scenes.Find ("guy");
+		guy.transform.position = new Vector3 (3, 0);
+		MenuTests.Tap ("KVertical", 3);
+		Assert.False (shop.IsOpen);
+		guy.transform.position = Vector3.zero;
+		guy.GetComponent<Guy> ().Kill ();
+		MenuTests.Tap ("KVertical", 3);
+		Assert.False (shop.IsOpen);
+	}
+}
