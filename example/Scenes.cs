@@ -23,6 +23,8 @@ public static partial class Scenes
 		{ "completed", Completed },
 		{ "pause", Pause },
 		{ "shop", Shop },
+		{ "crates", Crates },
+		{ "coins", Coins },
 	};
 
 	/// <summary>Lines of the scene's own state that show prints after the objects.</summary>
@@ -85,6 +87,8 @@ public static partial class Scenes
 			s += " " + (Vector2)g.transform.position;
 		if (g.GetComponent<Text> () is Text t)
 			s += " \"" + t.text + "\"";
+		if (g.GetComponent<SpriteRenderer> () is SpriteRenderer r && !r.enabled)
+			s += " (sprite hidden)";
 		if (g.GetComponent<Animator> () is Animator a)
 			s += " [" + a + "]";
 		return s;

@@ -6,7 +6,7 @@ namespace Calretro.Game.Units.Player
 {
 	/// <summary>
 	/// The player, driven by his device: in co-op the one of the container with his number, else
-	/// the keyboard. A kill marks him dead.
+	/// the keyboard. A kill marks him dead, unless he has an extra life to spend.
 	/// </summary>
 	public class Guy : MonoBehaviour
 	{
@@ -15,6 +15,12 @@ namespace Calretro.Game.Units.Player
 		public MultiPlayerControl control;
 
 		public Container mgMultiContainer;
+
+		public GuyJetManager mgJet = new GuyJetManager ();
+
+		public GuyResurrectManager mgResurrect = new GuyResurrectManager ();
+
+		public GuyGunsManager mgGuns;
 
 		public bool isDie { get; private set; }
 
@@ -28,6 +34,7 @@ namespace Calretro.Game.Units.Player
 
 		public void Awake ()
 		{
+			mgGuns = new GuyGunsManager (this);
 			if (ContainerMulitPlayer.instance != null)
 				mgMultiContainer = ContainerMulitPlayer.instance.containers.Find (c => c.playerNumber == playerNumber);
 			control = mgMultiContainer != null ? mgMultiContainer.control : InputControl.instance.keyboardAll;
@@ -35,7 +42,10 @@ namespace Calretro.Game.Units.Player
 
 		public void Kill ()
 		{
-			isDie = true;
+			if (mgResurrect.isActive)
+				mgResurrect.isActive = false;
+			else
+				isDie = true;
 		}
 	}
 }
