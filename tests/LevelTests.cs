@@ -9,17 +9,6 @@ using Xunit;
 
 public class LevelTests
 {
-	static List<string> loads;
-
-	static void Start (string scene)
-	{
-		Scenes.Start (scene);
-		loads = new List<string> ();
-		var build = Engine.sceneBuilder;
-		Engine.sceneBuilder = name => { loads.Add (name); build (name); };
-		Engine.Run (1);
-	}
-
 	static void State (string path, string state)
 	{
 		Scenes.Find (path).GetComponent<Animator> ().Play (state);
@@ -28,7 +17,7 @@ public class LevelTests
 	/// <summary>The player reaches the exit and the completed screen comes to its waiting state.</summary>
 	static void ReachTheExit ()
 	{
-		Start ("completed");
+		Host.Start ("completed");
 		Scenes.Find ("guy").transform.position = new Vector3 (10, 0);
 		Engine.Run (2);
 		Assert.True (Scenes.Find ("completed").GetComponent<Animator> ().GetBool ("Guy_Completed"));
@@ -47,10 +36,10 @@ public class LevelTests
 		Scenes.Click ("completed", "OnButtonContinue", null);
 		Engine.Run (5);
 		Assert.Contains ("completed", MapManager.instance.finishedLevels);
-		Assert.Empty (loads);
+		Assert.Empty (Host.loads);
 		State ("completed", "Fade_complete_out");
 		Engine.Run (2);
-		Assert.Equal (new [] { "level2" }, loads);
+		Assert.Equal (new [] { "level2" }, Host.loads);
 	}
 
 	[Fact]
@@ -62,14 +51,14 @@ public class LevelTests
 		Engine.Run (2);
 		State ("completed", "Fade_complete_out");
 		Engine.Run (3);
-		Assert.Equal (new [] { "menu" }, loads);
+		Assert.Equal (new [] { "menu" }, Host.loads);
 		Assert.DoesNotContain ("completed", MapManager.instance.finishedLevels);
 	}
 
 	[Fact]
 	public void PausePausesTimeAndSoundAndContinueExitRestartAndFastRestartLeaveIt ()
 	{
-		Start ("pause");
+		Host.Start ("pause");
 		State ("pause", "Idle");
 		Scenes.Click ("pause", "OnButtonPause", null);
 		Engine.Run (5);
@@ -82,13 +71,13 @@ public class LevelTests
 		Assert.Equal (1, Time.timeScale);
 		Assert.False (AudioListener.pause);
 		Assert.False (Scenes.Find ("stripe").activeSelf);
-		MenuTests.Tap ("Escape", 5);
+		Host.Tap ("Escape", 5);
 		Assert.Equal (0, Time.timeScale);
 		Scenes.Click ("pause", "OnButtonRestart", null);
 		Engine.Run (3);
 		State ("pause", "Fade_exit");
 		Engine.Run (2);
-		Assert.Equal (new [] { "pause" }, loads);
+		Assert.Equal (new [] { "pause" }, Host.loads);
 		Assert.Equal (1, Time.timeScale);
 		State ("pause", "Idle");
 		Scenes.Click ("pause", "OnButtonPause", null);
@@ -97,29 +86,29 @@ public class LevelTests
 		Engine.Run (3);
 		State ("pause", "Fade_exit");
 		Engine.Run (2);
-		Assert.Equal (new [] { "pause", "menu" }, loads);
-		Start ("pause");
+		Assert.Equal (new [] { "pause", "menu" }, Host.loads);
+		Host.Start ("pause");
 		Scenes.Click ("pause", "OnFastButtonRestart", "fade_die");
 		Engine.Run (10);
 		State ("fade_die", "Fade_wait");
 		Engine.Run (5);
-		Assert.Equal (new [] { "pause" }, loads);
+		Assert.Equal (new [] { "pause" }, Host.loads);
 	}
 
 	[Fact]
 	public void PauseIsRefusedWhileLockedInTheOpeningFadeOrWithNoPlayerAlive ()
 	{
-		Start ("pause");
+		Host.Start ("pause");
 		var pause = Scenes.Find ("pause").GetComponent<PauseUI> ();
-		MenuTests.Tap ("Escape", 5);
+		Host.Tap ("Escape", 5);
 		Assert.False (Scenes.Find ("stripe").activeSelf);
 		State ("pause", "Idle");
 		pause.lockPause = true;
-		MenuTests.Tap ("Escape", 5);
+		Host.Tap ("Escape", 5);
 		Assert.False (Scenes.Find ("stripe").activeSelf);
 		pause.lockPause = false;
 		Scenes.Find ("guy").GetComponent<Guy> ().Kill ();
-		MenuTests.Tap ("Escape", 5);
+		Host.Tap ("Escape", 5);
 		Assert.False (Scenes.Find ("stripe").activeSelf);
 		Assert.Equal (1, Time.timeScale);
 	}

@@ -10,26 +10,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static List<string> loads;
-
-	static void Start (string scene)
-	{
-		Scenes.Start (scene);
-		loads = new List<string> ();
-		var build = Engine.sceneBuilder;
-		Engine.sceneBuilder = name => { loads.Add (name); build (name); };
-		Engine.Run (1);
-	}
-
-	/// <summary>Presses an input for a frame, releases it, and runs on.</summary>
-	internal static void Tap (string input, int frames = 30)
-	{
-		Engine.SetInput (input, 1);
-		Engine.Run (1);
-		Engine.SetInput (input, 0);
-		Engine.Run (frames);
-	}
-
 	static bool Open (string menu)
 	{
 		return Scenes.Find (menu).GetComponent<Menu> ().IsOpen;
@@ -43,7 +23,7 @@ public class MenuTests
 	[Fact]
 	public void MenusOpenGoBackReselectAndLoadTheSceneOnceAfterTheFade ()
 	{
-		Start ("menu");
+		Host.Start ("menu");
 		Assert.True (Open ("main"));
 		Assert.Equal ("play", EventSystem.current.currentSelectedGameObject.name);
 		Scenes.Click ("manager", "ShowMenu", "options");
@@ -57,17 +37,17 @@ public class MenuTests
 		MenuManager.instance.LoadScene ("level");
 		MenuManager.instance.LoadScene ("level");
 		Engine.Run (60);
-		Assert.Empty (loads);
+		Assert.Empty (Host.loads);
 		Assert.False (Scenes.Find ("music").GetComponent<AudioSource> ().isPlaying);
 		Scenes.Find ("FADE_IN_menu").GetComponent<Animator> ().Play ("fade_in_menu_on");
 		Engine.Run (60);
-		Assert.Equal (new [] { "level" }, loads);
+		Assert.Equal (new [] { "level" }, Host.loads);
 	}
 
 	[Fact]
 	public void BackNeverPassesTheFirstMenuNorRunsUnderLockBack ()
 	{
-		Start ("menu");
+		Host.Start ("menu");
 		MenuManager.instance.Back ();
 		Assert.True (Open ("main"));
 		MenuManager.instance.ShowMenu (Scenes.Find ("options").GetComponent<Menu> ());
@@ -82,30 +62,30 @@ public class MenuTests
 	[Fact]
 	public void PlayersJoinWithTheirOwnPortraitsLeaveAndTakeTheirSlotsIntoTheLevel ()
 	{
-		Start ("lobby");
+		Host.Start ("lobby");
 		Scenes.Click ("manager", "ShowMenu", "coop");
 		Engine.Run (3);
-		Tap ("KBack");
+		Host.Tap ("KBack");
 		Assert.True (Open ("main"));
 		Assert.False (Open ("coop"));
 		Scenes.Click ("manager", "ShowMenu", "coop");
 		Engine.Run (3);
-		Tap ("J2Jump");
-		Tap ("KJump");
-		Tap ("J1Jump");
+		Host.Tap ("J2Jump");
+		Host.Tap ("KJump");
+		Host.Tap ("J1Jump");
 		Assert.Equal (new [] { "J2", "K", "J1" }, Slots ());
 		var players = Scenes.Find ("players").GetComponent<CoOpPlayers> ().players;
 		Assert.Equal (3, players.Select (p => p.instanceID).Distinct ().Count ());
 		int j1Portrait = players [2].instanceID;
 		// Back does nothing while someone is ready.
-		Tap ("KBack");
+		Host.Tap ("KBack");
 		Assert.True (Open ("coop"));
-		Tap ("KThrow");
+		Host.Tap ("KThrow");
 		Assert.Equal (new [] { "J2", "J1", "-" }, Slots ());
 		Assert.Equal (j1Portrait, players [1].instanceID);
 		Scenes.Click ("players", "OnLevelSelected", "level");
 		Engine.Run (2);
-		Assert.Equal (new [] { "level" }, loads);
+		Assert.Equal (new [] { "level" }, Host.loads);
 		var guys = Enumerable.Range (1, 3).Select (n => Scenes.Find ("guy" + n).GetComponent<Guy> ()).ToArray ();
 		Assert.Equal ("J2", guys [0].control.device);
 		Assert.Equal ("J1", guys [1].control.device);
@@ -116,29 +96,29 @@ public class MenuTests
 	[Fact]
 	public void AJoinedControlCannotJoinAgain ()
 	{
-		Start ("lobby");
+		Host.Start ("lobby");
 		Scenes.Click ("manager", "ShowMenu", "coop");
 		Engine.Run (3);
-		Tap ("J2Jump");
-		Tap ("J2Jump");
+		Host.Tap ("J2Jump");
+		Host.Tap ("J2Jump");
 		Assert.Equal (new [] { "J2", "-", "-" }, Slots ());
 	}
 
 	[Fact]
 	public void TheFirstPlayerLeavingMovesTheOthersUpAndFreesHisPortrait ()
 	{
-		Start ("lobby");
+		Host.Start ("lobby");
 		Scenes.Click ("manager", "ShowMenu", "coop");
 		Engine.Run (3);
-		Tap ("J2Jump");
-		Tap ("KJump");
+		Host.Tap ("J2Jump");
+		Host.Tap ("KJump");
 		var lobby = Scenes.Find ("players").GetComponent<CoOpPlayers> ();
 		int left = lobby.players [0].instanceID, stays = lobby.players [1].instanceID;
-		Tap ("J2Throw");
+		Host.Tap ("J2Throw");
 		Assert.Equal (new [] { "K", "-", "-" }, Slots ());
 		Assert.Equal (stays, lobby.players [0].instanceID);
 		Assert.Single (lobby.players [0].transform.ToList (), g => g.activeSelf);
-		Tap ("J1Jump");
+		Host.Tap ("J1Jump");
 		Assert.Equal (new [] { "K", "J1", "-" }, Slots ());
 		Assert.Contains (left, new [] { lobby.players [1].instanceID, lobby.selectRandom, lobby.selectRandom });
 	}

@@ -22,24 +22,24 @@ public class ShopTests
 	public void APlayerInTheZoneOpensTheShopMovesBuysWhatHeCanAffordAndLeaves ()
 	{
 		var shop = Start ();
-		MenuTests.Tap ("KVertical", 3);
+		Host.Tap ("KVertical", 3);
 		Assert.True (shop.IsOpen);
 		Assert.True (On ("pistol"));
 		Assert.False (On ("arrow_up"));
 		Assert.False (On ("arrow_left"));
-		MenuTests.Tap ("KHorizontal", 3);
+		Host.Tap ("KHorizontal", 3);
 		Assert.True (On ("rifle"));
 		Assert.True (On ("arrow_left"));
-		MenuTests.Tap ("KJump", 3);
+		Host.Tap ("KJump", 3);
 		Assert.Equal (20, ShopManager.instance.allCollectedCoints);
 		Assert.Equal ("20", shop.coins.text);
 		Assert.True (On ("rifle/got_it"));
 		Assert.False (On ("rifle/buy"));
-		MenuTests.Tap ("KHorizontal", 3);
+		Host.Tap ("KHorizontal", 3);
 		Assert.True (On ("laser/image_OFF"));
 		Assert.True (On ("laser/price"));
 		Assert.False (On ("arrow_right"));
-		MenuTests.Tap ("KJump", 3);
+		Host.Tap ("KJump", 3);
 		Assert.Equal (20, ShopManager.instance.allCollectedCoints);
 		Assert.False (On ("laser/got_it"));
 		Engine.SetInput ("KVertical", -1);
@@ -49,7 +49,7 @@ public class ShopTests
 		Assert.True (On ("c_2_armors"));
 		Assert.True (On ("vest"));
 		Assert.False (On ("arrow_down"));
-		MenuTests.Tap ("KHorizontal", 3);
+		Host.Tap ("KHorizontal", 3);
 		Assert.True (On ("helmet"));
 		shop.OnButtonExit ();
 		Assert.False (shop.IsOpen);
@@ -58,7 +58,7 @@ public class ShopTests
 		Engine.Run (70);
 		Assert.True (On ("vest"));
 		Assert.False (On ("helmet"));
-		MenuTests.Tap ("KVertical", 3);
+		Host.Tap ("KVertical", 3);
 		Assert.True (shop.IsOpen);
 	}
 
@@ -67,8 +67,8 @@ public class ShopTests
 	{
 		var shop = Start ();
 		ShopManager.instance.allCollectedCoints = 30;
-		MenuTests.Tap ("KVertical", 3);
-		MenuTests.Tap ("KJump", 3);
+		Host.Tap ("KVertical", 3);
+		Host.Tap ("KJump", 3);
 		Assert.Equal (0, ShopManager.instance.allCollectedCoints);
 		Assert.True (On ("pistol/got_it"));
 	}
@@ -79,11 +79,11 @@ public class ShopTests
 		var shop = Start ();
 		var guy = Scenes.Find ("guy");
 		guy.transform.position = new Vector3 (3, 0);
-		MenuTests.Tap ("KVertical", 3);
+		Host.Tap ("KVertical", 3);
 		Assert.False (shop.IsOpen);
 		guy.transform.position = Vector3.zero;
 		guy.GetComponent<Guy> ().Kill ();
-		MenuTests.Tap ("KVertical", 3);
+		Host.Tap ("KVertical", 3);
 		Assert.False (shop.IsOpen);
 	}
 }
