@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Calretro.Game.Adverts;
 using Calretro.Game.Gui.MobileGUI.Level.Pause;
 using Calretro.Game.SaveDatas.Map;

@@ -1,5 +1,4 @@
 using MyExtends;
-using System.Collections.Generic;
 using System.Linq;
 using Calretro.Game.Gui;
 using Calretro.Game.Gui.CoOp;
