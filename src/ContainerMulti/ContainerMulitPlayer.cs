@@ -32,14 +32,11 @@ namespace Calretro.Game.ContainerMulti
 
         public readonly List<Container> containers = new List<Container>();
 
-        public string levelName { get; private set; }
-
         /// <summary>
-        /// Keeps a container for each joined slot.
+        /// Keeps a container for each joined slot; the level is loaded by SetMultiLevel.
         /// </summary>
         public void Add(List<CoOpPlayerSelected> players, string levelName)
         {
-            this.levelName = levelName;
             foreach (var player in players)
             {
                 if (!player.isEmpty) containers.Add(player.container);
