@@ -18,12 +18,15 @@ namespace Calretro.Game.Units.Teleports
 
 		public void Update ()
 		{
+			if (isUsed)
+				return;
 			Vector2 p = (Vector2)transform.position + trigger.position;
 			foreach (var coll in Physics2D.OverlapAreaAll (p - trigger.size * 0.5f, p + trigger.size * 0.5f, LayersManager.LAYER_MASK_PLAYER)) {
 				Guy guy = coll.GetComponent<Guy> ();
-				if (!isUsed && guy != null && !guy.isDie) {
+				if (guy != null && !guy.isDie) {
 					isUsed = true;
 					CompletedUI.instance.OnFadeStart ();
+					return;
 				}
 			}
 		}
