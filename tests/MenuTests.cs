@@ -112,13 +112,28 @@ public class MenuTests
 		Host.Tap ("J2Jump");
 		Host.Tap ("KJump");
 		var lobby = Scenes.Find ("players").GetComponent<CoOpPlayers> ();
-		int left = lobby.players [0].instanceID, stays = lobby.players [1].instanceID;
+		int stays = lobby.players [1].instanceID;
 		Host.Tap ("J2Throw");
 		Assert.Equal (new [] { "K", "-", "-" }, Slots ());
 		Assert.Equal (stays, lobby.players [0].instanceID);
 		Assert.Single (lobby.players [0].transform.ToList (), g => g.activeSelf);
 		Host.Tap ("J1Jump");
 		Assert.Equal (new [] { "K", "J1", "-" }, Slots ());
-		Assert.Contains (left, new [] { lobby.players [1].instanceID, lobby.selectRandom, lobby.selectRandom });
+		// The moved player takes his own portrait with him: once all have left, each is free once.
+		Host.Tap ("KThrow");
+		Host.Tap ("J1Throw");
+		Assert.Equal (new [] { 0, 1, 2, 3 }, Enumerable.Range (0, 4).Select (i => lobby.selectRandom).OrderBy (i => i));
+	}
+
+	[Fact]
+	public void APlayerLeavingBeforeHeIsReadyLeavesBackWorking ()
+	{
+		Host.Start ("lobby");
+		Scenes.Click ("manager", "ShowMenu", "coop");
+		Engine.Run (3);
+		Host.Tap ("J2Jump", 3);
+		Host.Tap ("J2Throw");
+		Host.Tap ("KBack");
+		Assert.True (Open ("main"));
 	}
 }

@@ -58,8 +58,13 @@ public class ShopTests
 		Engine.Run (70);
 		Assert.True (On ("vest"));
 		Assert.False (On ("helmet"));
-		Host.Tap ("KVertical", 3);
+		// The up held to come back in does not also move up a category.
+		Engine.SetInput ("KVertical", 1);
+		Engine.Run (10);
+		Engine.SetInput ("KVertical", 0);
+		Engine.Run (3);
 		Assert.True (shop.IsOpen);
+		Assert.True (On ("c_2_armors"));
 	}
 
 	[Fact]

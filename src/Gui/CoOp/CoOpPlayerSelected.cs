@@ -78,6 +78,7 @@ namespace Calretro.Game.Gui.CoOp
         {
             this.playerBackPressed = copyFrom.playerBackPressed;
             this.control = copyFrom.control;
+            this.indexSelected = copyFrom.indexSelected;
             this.CopyImg(copyFrom);
             this.state = new States(StSelected, true);
             copyFrom.CleanDatas();
@@ -111,9 +112,9 @@ namespace Calretro.Game.Gui.CoOp
         System.Collections.IEnumerator MakeReady()
         {
             // Ready comes at least 0.25 s after joining and only after jump is released, so the
-            // press that joined does not also count as ready.
+            // press that joined does not also count as ready. A slot left meanwhile stays not ready.
             do { yield return new WaitForSeconds(0.25f); } while (this.control != null && this.control.IsJump);
-            this.isReady = true;
+            if (this.control != null) this.isReady = true;
         }
         IEnumerator<bool> StIdle()
         {

@@ -163,6 +163,8 @@ namespace Calretro.Game.Gui.Shop
 				}
 				yield return true;
 			}
+			// Waits until the up press that entered the shop is released, so it does not move up.
+			while (CurrentGuy.IsControlUp) yield return true;
 		}
 
 		IEnumerator<bool> StGuyInShop()

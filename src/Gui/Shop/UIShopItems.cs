@@ -226,7 +226,8 @@ namespace Calretro.Game.Gui.Shop
 		IEnumerator ShowFirstUnit()
         {
             yield return new WaitForSeconds(2);
-            currentUnit.ResetItems();
+            if (currentUnit != null)
+                currentUnit.ResetItems();
             HideShowArrow();
 		}
         #endregion

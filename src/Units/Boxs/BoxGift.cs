@@ -175,9 +175,9 @@ namespace Calretro.Game.Units.Boxs
 			guyOpen = null;
 			closeAgain = true;
 			if (spriteOpen != null) {
-				// Shows the open sprite again; ShowSpritesClose only turns the closed sprite back
-				// on.
-				spriteOpen.enabled = true;
+				// Hides the open sprite even while it still blinks; ShowSpritesClose only turns the
+				// closed sprite back on.
+				spriteOpen.gameObject.SetActive (false);
 			}
 		}
 
