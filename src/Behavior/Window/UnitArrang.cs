@@ -64,7 +64,6 @@ namespace Calretro.Game.Behavior.Window {
 
         public void MenuMoreComponent (Action<BComponent> callback) {
             this.callback = callback;
-            UnitWindow.isAddedUsed = true;
         }
 
         public void Draw () {
@@ -77,7 +76,6 @@ namespace Calretro.Game.Behavior.Window {
                 if (GUI.Button (new Rect (10, 25 + i * 25, 100, 20), kinds [i].Name)) {
                     var add = callback;
                     callback = null;
-                    UnitWindow.isAddedUsed = false;
                     add ((BComponent)Activator.CreateInstance (kinds [i]));
                 }
             }

@@ -9,7 +9,9 @@ namespace Calretro.Game.Behavior.Window {
         /// <summary>
         /// True while the add menu is open; no "..." answers then.
         /// </summary>
-        public static bool isAddedUsed;
+        public static bool isAddedUsed {
+            get { return UnitArrang.arrang != null && UnitArrang.arrang.window.IsOpen; }
+        }
 
         public readonly BComponent unit;
         public Rect rect;
