@@ -111,7 +111,11 @@ namespace Calretro.Game.Gui.Shop.Buy
                 {
                     if (items.CurrentGuy.IsControlJump || isPressBuy)
                     {
-                        states.SetState(StBuyShow);
+                        // The price is checked again against the coins held at the press.
+                        if (price <= ShopManager.instance.allCollectedCoints)
+                            states.SetState(StBuyShow);
+                        else
+                            states.SetState(StNotAvailable);
                         break;
                     }
                 }
