@@ -79,6 +79,18 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void CoinsSpentWhileAnItemIsShownAreCheckedAtThePress ()
+	{
+		var shop = Start ();
+		Host.Tap ("KVertical", 3);
+		ShopManager.instance.allCollectedCoints = 10;
+		Host.Tap ("KJump", 3);
+		Assert.Equal (10, ShopManager.instance.allCollectedCoints);
+		Assert.False (On ("pistol/got_it"));
+		Assert.True (On ("pistol/image_OFF"));
+	}
+
+	[Fact]
 	public void ADeadPlayerOrOneOutsideTheZoneDoesNotOpenTheShop ()
 	{
 		var shop = Start ();
