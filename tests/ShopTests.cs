@@ -70,7 +70,7 @@ public class ShopTests
 	[Fact]
 	public void APriceEqualToTheCoinsIsAffordable ()
 	{
-		var shop = Start ();
+		Start ();
 		ShopManager.instance.allCollectedCoints = 30;
 		Host.Tap ("KVertical", 3);
 		Host.Tap ("KJump", 3);
@@ -81,7 +81,7 @@ public class ShopTests
 	[Fact]
 	public void CoinsSpentWhileAnItemIsShownAreCheckedAtThePress ()
 	{
-		var shop = Start ();
+		Start ();
 		Host.Tap ("KVertical", 3);
 		ShopManager.instance.allCollectedCoints = 10;
 		Host.Tap ("KJump", 3);
